@@ -1,0 +1,12 @@
+using ServiceRegister;
+
+namespace CYVITIX.Services.Search
+{
+    public class SearchModule : IModule
+    {
+        public SearchModule()
+        {
+
+        }
+    }
+}
