@@ -1,4 +1,3 @@
-using CYVITIX.Documents.Interfaces;
 using CYVITIX.Documents.Models;
 using CYVITIX.Services.Search.Enums;
 

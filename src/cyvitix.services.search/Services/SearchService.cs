@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Azure;
 using Azure.Search.Documents;
 using Azure.Search.Documents.Indexes;
@@ -66,7 +67,7 @@ namespace CYVITIX.Services.Search.Services
             }
         }
 
-        public async Task<SearchResult<T>> SearchAsync<T>(string indexName, string searchKeyword, SearchOptions searchOptions, CancellationToken cancellationToken = default)
+        public async Task<Models.SearchResult<T>> SearchAsync<T>(string indexName, string searchKeyword, SearchOptions searchOptions, CancellationToken cancellationToken = default)
         {
             var response = await
                 GetSearchClient(indexName).SearchAsync<T>(
@@ -77,7 +78,7 @@ namespace CYVITIX.Services.Search.Services
 
             var results = response.Value.GetResults().Select(r => r.Document).ToArray();
             var count = response.Value.TotalCount;
-            return new SearchResult<T>(results, count);
+            return new Models.SearchResult<T>(results, count);
         }
 
         public Task<bool> IndexDocumentAsync<T>(string indexName, T document, CancellationToken cancellationToken = default)

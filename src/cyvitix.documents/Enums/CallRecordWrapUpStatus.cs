@@ -1,0 +1,6 @@
+namespace cyvitix.documents.Enums;
+
+public enum CallRecordWrapUpStatus
+{
+    None, Pending, Completed
+}

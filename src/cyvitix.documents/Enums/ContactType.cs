@@ -1,0 +1,6 @@
+namespace cyvitix.documents.Enums;
+
+public enum ContactType
+{
+    Personal, Business
+}

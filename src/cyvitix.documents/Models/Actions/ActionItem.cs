@@ -1,0 +1,6 @@
+namespace cyvitix.documents.Models.Actions;
+
+public class ActionItem
+{
+    public string ActionType { get; set; } = string.Empty;
+}

@@ -1,0 +1,6 @@
+namespace cyvitix.documents.Models.Call;
+
+public class Bookmark
+{
+    public BookmarkTemplate? BookmarkTemplate { get; set; }
+}

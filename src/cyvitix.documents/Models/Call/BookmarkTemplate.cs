@@ -1,0 +1,6 @@
+namespace cyvitix.documents.Models.Call;
+
+public class BookmarkTemplate
+{
+    public string Name { get; set; } = string.Empty;
+}

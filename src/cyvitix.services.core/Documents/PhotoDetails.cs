@@ -1,0 +1,6 @@
+namespace cyvitix.services.core.Documents;
+
+public class PhotoDetails
+{
+    public string? PhotoUrl { get; set; }
+}
