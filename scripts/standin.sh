@@ -1,9 +1,11 @@
 # Sourced by test.sh and example.sh: builds the solution, makes the Azure AI Search stand-in's certificate
-# when it is missing, lets clients trust it through SSL_CERT_FILE and starts the stand-in when it is not running.
+# when it is missing, lets clients trust it through SSL_CERT_FILE, and starts the stand-in when it is not running
+# (and stops it again when the script ends).
 root=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 standin=$root/stubs/AzureSearch
 url=https://localhost:7443/
 standin_pid=
+trap '[ -z "$standin_pid" ] || kill "$standin_pid"' EXIT
 
 mkdir -p "$standin/cert"
 if [ ! -f "$standin/cert/localhost.crt" ]; then

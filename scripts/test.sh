@@ -2,5 +2,4 @@
 # Builds everything, starts the Azure AI Search stand-in and runs all the tests against it.
 set -euo pipefail
 source "$(dirname "$0")/standin.sh"
-trap '[ -z "$standin_pid" ] || kill "$standin_pid"' EXIT
 dotnet test "$root/cyvitix.slnx" --no-build
