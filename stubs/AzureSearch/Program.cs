@@ -73,8 +73,7 @@ app.MapPost("/indexes('{name}')/docs/search.post.search", async (string name, Ht
         if ((bool?)query["count"] == true)
             response["@odata.count"] = hits.Count;
         response["value"] = new JsonArray(hits.Skip((int?)query["skip"] ?? 0).Take((int?)query["top"] ?? 50)
-            .Select(d => (JsonNode)new JsonObject(d.Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone())).Prepend(KeyValuePair.Create("@search.score", (JsonNode?)1.0))))
-            .ToArray());
+            .Select(Hit).ToArray());
         return Results.Json(response);
     }
 });
@@ -85,6 +84,14 @@ static async Task<JsonObject> ReadAsync(HttpRequest request) => (await JsonNode.
 
 static string? KeyField(JsonObject definition) =>
     definition["fields"]?.AsArray().Where(f => (bool?)f!["key"] == true).Select(f => (string?)f!["name"]).FirstOrDefault();
+
+// A stored document as a search result: a copy of it with its score first.
+static JsonNode Hit(JsonObject document)
+{
+    var hit = document.DeepClone().AsObject();
+    hit.Insert(0, "@search.score", 1.0);
+    return hit;
+}
 
 static IResult Error(int statusCode, string message) =>
     Results.Json(new JsonObject { ["error"] = new JsonObject { ["message"] = message } }, statusCode: statusCode);
