@@ -47,15 +47,15 @@ public static class SearchIndexMapper
 
         searchResult.GdprSettings = new GdprSettings
         {
-            CallConsent = ToGdrpStatusEnum(contact.GdprSettings!.CallConsent),
-            EmailConsent = ToGdrpStatusEnum(contact.GdprSettings.EmailConsent),
-            SMSConsent = ToGdrpStatusEnum(contact.GdprSettings.SMSConsent),
+            CallConsent = ToGdprStatusEnum(contact.GdprSettings!.CallConsent),
+            EmailConsent = ToGdprStatusEnum(contact.GdprSettings.EmailConsent),
+            SMSConsent = ToGdprStatusEnum(contact.GdprSettings.SMSConsent),
         };
         return searchResult;
     }
-    private static GdprStatus ToGdrpStatusEnum(string gdrpStatus)
+    private static GdprStatus ToGdprStatusEnum(string gdprStatus)
     {
-        if (Enum.TryParse(gdrpStatus, out GdprStatus result))
+        if (Enum.TryParse(gdprStatus, out GdprStatus result))
             return result;
 
         return GdprStatus.OptedOut;
