@@ -8,7 +8,7 @@ public static class SearchIndexMapper
 {
     public static Contact ToSearchModel(this cyvitix.services.core.Documents.Contact contact, cyvitix.services.core.Documents.Account? account=null)
     {
-        var result = new Contact()
+        var searchResult = new Contact()
         {
             LastModifiedDate = contact.LastModifiedDate ?? DateTime.Now,
             CreatedById = contact.CreatedById,
@@ -31,7 +31,6 @@ public static class SearchIndexMapper
             
 
         };
-        var searchResult = result;
         if (account != null)
         {
             searchResult.AccountName = account.Name;
