@@ -85,10 +85,10 @@ public static class ActivityExtension
         var firstName = primaryCallRecord.ContactDetails?.FirstName ?? string.Empty;
         var lastName = primaryCallRecord.ContactDetails?.LastName;
         var accountName = primaryCallRecord.ContactDetails?.AccountName;
-        var conferenceStartCallEvent = primaryCallRecord?.ConferenceCallEvents?.FirstOrDefault(c => c.StatusCallbackEvent == "conference-end")?.Timestamp;
-        var conferenceEndCallEvent = primaryCallRecord?.ConferenceCallEvents?.FirstOrDefault(c => c.SequenceNumber == 1)?.Timestamp;
-        TimeSpan callDuration = conferenceStartCallEvent != null && conferenceEndCallEvent != null
-            ? (DateTime.Parse(conferenceStartCallEvent) - DateTime.Parse(conferenceEndCallEvent))
+        var conferenceEndTimestamp = primaryCallRecord?.ConferenceCallEvents?.FirstOrDefault(c => c.StatusCallbackEvent == "conference-end")?.Timestamp;
+        var conferenceStartTimestamp = primaryCallRecord?.ConferenceCallEvents?.FirstOrDefault(c => c.SequenceNumber == 1)?.Timestamp;
+        TimeSpan callDuration = conferenceEndTimestamp != null && conferenceStartTimestamp != null
+            ? (DateTime.Parse(conferenceEndTimestamp) - DateTime.Parse(conferenceStartTimestamp))
             : TimeSpan.FromSeconds(0);
 
         var callRecord = callRecords?.OrderBy(c => c.CreatedDate).FirstOrDefault();
