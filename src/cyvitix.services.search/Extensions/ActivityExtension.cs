@@ -89,7 +89,7 @@ public static class ActivityExtension
         var conferenceStartTimestamp = primaryCallRecord?.ConferenceCallEvents?.FirstOrDefault(c => c.SequenceNumber == 1)?.Timestamp;
         TimeSpan callDuration = conferenceEndTimestamp != null && conferenceStartTimestamp != null
             ? (DateTime.Parse(conferenceEndTimestamp) - DateTime.Parse(conferenceStartTimestamp))
-            : TimeSpan.FromSeconds(0);
+            : TimeSpan.Zero;
 
         var callRecord = callRecords?.OrderBy(c => c.CreatedDate).FirstOrDefault();
         if (callRecord == null || primaryCallRecord == null) return null;
