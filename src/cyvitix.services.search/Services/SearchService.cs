@@ -19,7 +19,7 @@ namespace CYVITIX.Services.Search.Services
 
         private readonly IOptions<AzureSearchConfiguration> _configuration;
         private readonly IDictionary<string, SearchClient> _searchClients;
-        private readonly SearchIndexClient _azureSearchClient;
+        private readonly SearchIndexClient _searchIndexClient;
         private readonly ILogger<SearchService> _logger;
 
         public SearchService
@@ -31,7 +31,7 @@ namespace CYVITIX.Services.Search.Services
             _searchClients = new Dictionary<string, SearchClient>();
             _configuration = configuration;
             _logger = logger;
-            _azureSearchClient = new SearchIndexClient(new Uri(_configuration.Value.Endpoint), new AzureKeyCredential(_configuration.Value.AdminApiKey));
+            _searchIndexClient = new SearchIndexClient(new Uri(_configuration.Value.Endpoint), new AzureKeyCredential(_configuration.Value.AdminApiKey));
         }
 
         public string SanitizeQueryParameters(string query)
@@ -55,7 +55,7 @@ namespace CYVITIX.Services.Search.Services
 
             try
             {
-                await _azureSearchClient.CreateOrUpdateIndexAsync(definition, cancellationToken: cancellationToken).ConfigureAwait(false);
+                await _searchIndexClient.CreateOrUpdateIndexAsync(definition, cancellationToken: cancellationToken).ConfigureAwait(false);
 
                 _logger.LogInformation("Created Azure Search Index: " + definition.Name);
                 return true;
